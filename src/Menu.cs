@@ -98,6 +98,10 @@ public class Menu : MonoBehaviour {
 			ChangeCar ();
 		}
 
+		// FPS counter button
+		if (GUI.Button (new Rect(BTN_HEIGHT, BTN_HEIGHT, BTN_WIDTH / 2, BTN_HEIGHT), FPS_TEXT))
+			showFPS = !showFPS;
+
 		GUI.skin.customStyles [0].normal.background = sound_text;
 		GUI.skin.customStyles [0].active.background = sound_text;
 
