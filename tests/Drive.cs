@@ -22,6 +22,12 @@ public static class Drive
 		Do("click " + (rect.x + 1) + " " + (rect.y + 1), "wait 0.067");
 	}
 
+	// A finger on the top-right corner, where the pause button lies, and off again.
+	public static void Pause()
+	{
+		Do("touch 780 470", "wait 0.034", "lift", "wait 0.034");
+	}
+
 	public static string Text(string label)
 	{
 		return Engine.Find<GUIText>().First(t => t.gameObject.name == label).text;

@@ -145,7 +145,7 @@ public class JobTests
 		Tap("Play");
 		Do("wait 1.1");
 		Assert.Equal(30f, float.Parse(Text("fps")), 3);
-		Do("touch 780 470", "wait 0.034", "lift", "wait 0.034");
+		Pause();
 		Tap("Menu");
 		Do("wait 0.1");
 		Tap("FPS");
@@ -178,7 +178,7 @@ public class JobTests
 	public void Pause_stops_time_and_its_menu_resumes_mutes_and_returns_to_the_menu()
 	{
 		Car car = ToDrive();
-		Do("touch 780 470", "wait 0.034", "lift", "wait 0.034");
+		Pause();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(car.pauseButton.guiTexture.enabled);
 		Assert.Equal(0f, car.engineSound.volume);
@@ -191,12 +191,14 @@ public class JobTests
 		Assert.True(car.pauseButton.guiTexture.enabled);
 		Do("wait 0.5");
 		Assert.True(car.transform.position.z > z);
-		Do("touch 780 470", "wait 0.034", "lift", "wait 0.034");
+		Pause();
 		Tap("Menu");
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Equal(1f, Time.timeScale);
 		Tap("Play");
-		Do("wait 1.034", "touch 780 470", "wait 0.034", "lift", "back", "wait 0.034");
+		Do("wait 1.034");
+		Pause();
+		Do("back", "wait 0.034");
 		Assert.Equal(1, Application.loadedLevel);
 	}
 

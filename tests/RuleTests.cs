@@ -86,7 +86,9 @@ public class RuleTests
 	{
 		Car car = ToDrive();
 		Ahead(car, 0f, 0.2f);
-		Do("wait 0.034", "touch 780 470", "wait 0.034", "lift", "wait 10");
+		Do("wait 0.034");
+		Pause();
+		Do("wait 10");
 		Assert.Equal(2, Application.loadedLevel);
 		Tap("Resume");
 		Do("wait 3.8");
