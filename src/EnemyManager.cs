@@ -22,7 +22,7 @@ public class EnemyManager : MonoBehaviour {
     {
         foreach(Transform enemy in enemyList)
         {
-            int lane = Random.Range(-1, 1);
+            int lane = Random.Range(-1, 2);
             float xPosition = lane * 0.5f;
             enemy.position = new Vector3(xPosition, 0f, getFarthestEnemy() + UnityEngine.Random.Range(3f, 5f));
         }

@@ -92,10 +92,16 @@ public class JobTests
 	[Fact]
 	public void Traffic_starts_ahead_moves_what_is_left_behind_ahead_and_signals_lane_changes()
 	{
-		Player.Start();
-		Do("wait 3.1");
-		Tap("Play");
-		Do("wait 1.034");
+		var lanes = new System.Collections.Generic.HashSet<int>();
+		for (int drive = 0; drive < 8; drive++)
+		{
+			Player.Start();
+			Do("wait 3.1");
+			Tap("Play");
+			Do("wait 1.034");
+			lanes.UnionWith(Engine.Find<Enemy>().Select(e => (int)System.Math.Round(e.transform.position.x * 2f)));
+		}
+		Assert.Equal(new[] { -1, 0, 1 }, lanes.OrderBy(lane => lane));
 		Car car = Engine.Find<Car>().Single();
 		var enemies = Engine.Find<Enemy>().ToList();
 		Assert.Equal(4, enemies.Count);
