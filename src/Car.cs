@@ -22,6 +22,8 @@ public class Car : MonoBehaviour
 	void Awake ()
 	{
         rigidbody.useGravity = false;
+        distance = 0f;
+        speedUp = false;
     }
 
     void Start()

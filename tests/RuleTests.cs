@@ -28,6 +28,20 @@ public class RuleTests
 		Ahead(car, 0.5f, -0.05f);
 		Do("wait 0.034");
 		Assert.Equal(Mathf.FloorToInt(car.transform.position.z) + 35, ScoreTracker.GetScore());
+
+		// A crash with the finger down, lifted on the game over screen: the replay starts afresh.
+		Do("touch 400 100");
+		GameOverWith(0);
+		Do("lift");
+		Tap("replay");
+		while (Application.loadedLevel != 2)
+			Do("wait 0.034");
+		Assert.Equal(0f, Car.distance);
+		car = Engine.Find<Car>().Single();
+		Do("wait 0.034");
+		Ahead(car, 0.5f, -0.05f);
+		Do("wait 0.034");
+		Assert.Equal(Mathf.FloorToInt(car.transform.position.z) + 10, ScoreTracker.GetScore());
 	}
 
 	[Fact]
