@@ -95,8 +95,7 @@ public class JobTests
 		var lanes = new System.Collections.Generic.HashSet<int>();
 		for (int drive = 0; drive < 8; drive++)
 		{
-			Player.Start();
-			Do("wait 3.1");
+			ToMenu();
 			Tap("Play");
 			Do("wait 1.034");
 			lanes.UnionWith(Engine.Find<Enemy>().Select(e => (int)System.Math.Round(e.transform.position.x * 2f)));
