@@ -293,8 +293,7 @@ public class Enemy : MonoBehaviour
     {
         Vector3 crashPosition = new Vector3(0f, 0.1f, 0.1f);
         hasCrashed = true;
-        Rigidbody enemyRigidbody;
-        enemyRigidbody = gameObject.AddComponent<Rigidbody>() as Rigidbody;
+        Rigidbody enemyRigidbody = gameObject.AddComponent<Rigidbody>();
         enemyRigidbody.AddForce(new Vector3(0f, 0f, 100f));
         enemyRigidbody.AddExplosionForce(1f, transform.position - crashPosition, 1f, 0f, ForceMode.Impulse);
     }

@@ -10,7 +10,7 @@ public class FPS : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        fpsText = GetComponent<GUIText>() as GUIText;
+        fpsText = GetComponent<GUIText>();
 	}
 	
 	// Update is called once per frame

@@ -57,7 +57,7 @@ public class RoadManager : MonoBehaviour
 		if (whichTrack > 5)
 			whichTrack = 1;
 
-		roadChildren = (Transform[])roadSegment.GetComponentsInChildren<Transform> (true);
+		roadChildren = roadSegment.GetComponentsInChildren<Transform> (true);
 
 		foreach (Transform child in roadChildren)
 		{
