@@ -118,12 +118,12 @@ public class GameOver : MonoBehaviour {
 
 	IEnumerator SetScore ()
 	{
-		int num = 0;
-		while (num < score)
+		int shownScore = 0;
+		while (shownScore < score)
 		{
-			num += 25;
-			scoreLabel.text = num.ToString ();
-			scoreLabelShadow.text = num.ToString ();
+			shownScore += 25;
+			scoreLabel.text = shownScore.ToString ();
+			scoreLabelShadow.text = shownScore.ToString ();
 			if (!audio.isPlaying)
 				audio.Play();
 			
@@ -136,12 +136,12 @@ public class GameOver : MonoBehaviour {
 
 	IEnumerator SetHighScore ()
 	{
-		int num = 0;
-		while (num < highScore)
+		int shownHighScore = 0;
+		while (shownHighScore < highScore)
 		{
-			num += 25;
-			hScoreLabel.text = num.ToString ();
-			hScoreLabelShadow.text = num.ToString ();
+			shownHighScore += 25;
+			hScoreLabel.text = shownHighScore.ToString ();
+			hScoreLabelShadow.text = shownHighScore.ToString ();
 			if (!audio.isPlaying)
 				audio.Play();
 			
